@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Holds no members.
+/// </summary>
+public class AdsManager_old
+{
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TutorialStepButtonPlay : TutorialStep
+{
+    public Button button;
+    public void setButton(Button button)
+    {
+        this.button = button;        
+        RectTransform rect = (RectTransform) button.transform;
+        // Moves the pointer onto the play button. Both are UI objects, so no screen conversion is
+        // needed.
+        transform.position = rect.position;
+    }
+
+    public override void OnShow(){}
+    public override void OnHide(){}
+}
