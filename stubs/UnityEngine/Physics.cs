@@ -1,0 +1,92 @@
+// Stand-in for the Unity engine: 2-D physics bodies and colliders (motion only, no collision detection).
+using System;
+
+namespace UnityEngine
+{
+    public enum ForceMode2D { Force, Impulse }
+
+    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+
+    public static class Physics2D
+    {
+        public static Vector2 gravity = new Vector2(0f, -9.81f);
+
+        /// <summary>One fixed step, called by the host after FixedUpdate: Dynamic bodies fall and move, Kinematic ones move.</summary>
+        internal static void step(float dt)
+        {
+            foreach (Rigidbody2D body in Host.findAll<Rigidbody2D>())
+            {
+                if (body.bodyType == RigidbodyType2D.Static) continue;
+                if (body.bodyType == RigidbodyType2D.Dynamic)
+                    body.velocity += gravity * body.gravityScale * dt;
+                body.transform.position += (Vector3)(body.velocity * dt);
+            }
+        }
+    }
+
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity;
+        public float angularVelocity;
+        public float mass = 1f;
+        public float gravityScale = 1f;
+        [SerializeField] private RigidbodyType2D m_BodyType = RigidbodyType2D.Dynamic;
+
+        /// <summary>Setting Static stops the body.</summary>
+        public RigidbodyType2D bodyType
+        {
+            get { return m_BodyType; }
+            set
+            {
+                m_BodyType = value;
+                if (value == RigidbodyType2D.Static)
+                {
+                    velocity = Vector2.zero;
+                    angularVelocity = 0f;
+                }
+            }
+        }
+
+        public bool isKinematic
+        {
+            get { return m_BodyType == RigidbodyType2D.Kinematic; }
+            set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
+        }
+
+        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        {
+            if (mode == ForceMode2D.Impulse)
+                velocity += force / mass;
+            else
+                velocity += force / mass * Time.fixedDeltaTime;
+        }
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger;
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = Vector2.one;
+    }
+
+    public class CircleCollider2D : Collider2D
+    {
+        public float radius = 0.5f;
+    }
+
+    /// <summary>A contact as the host reports it: the other object's collider.</summary>
+    public class Collision2D
+    {
+        public Collision2D(Collider2D other)
+        {
+            collider = other;
+        }
+
+        public Collider2D collider { get; }
+
+        public GameObject gameObject { get { return collider.gameObject; } }
+    }
+}
