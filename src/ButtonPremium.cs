@@ -16,7 +16,7 @@ public class ButtonPremium : MonoBehaviour
                 iconAds.gameObject.SetActive(false);
             }else
             {
-                iconAds.gameObject.SetActive(false);
+                iconAds.gameObject.SetActive(true);
             }
         }
 	}

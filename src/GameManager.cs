@@ -267,7 +267,7 @@ public class GameManager : MonoBehaviour
                 string message = Translator.Translator.instance().translate("watchVideoSolution");            
                 FormManager.instance.getDialog().showDialog(message, (Dialog.Return ret) =>
                 {
-                    if (ret == Dialog.Return.ok)
+                    if (ret == Dialog.Return.OK)
                     {
                         showVideoReward();
                     }
@@ -595,7 +595,7 @@ public class GameManager : MonoBehaviour
     private void skipWithoutAds(int world, int level) {
         string message = Translator.Translator.instance().translate("askSkipNoAds");
         FormManager.instance.getDialog().showDialog(message, (Dialog.Return r) => {
-            if (r == Dialog.Return.ok) {
+            if (r == Dialog.Return.OK) {
                 loadLevel((Worlds)world, level);
             }
         });
@@ -604,7 +604,7 @@ public class GameManager : MonoBehaviour
     private void skipAnotherWorld() {
         string message = Translator.Translator.instance().translate("askSkipAnotherWorld");
         FormManager.instance.getDialog().showDialog(message, (Dialog.Return r) => {
-            if (r == Dialog.Return.ok) {
+            if (r == Dialog.Return.OK) {
                 FormManager.instance.showWorlds();
             }
         });

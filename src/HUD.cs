@@ -61,7 +61,7 @@ public class HUD : MonoBehaviour
         if (!btnMenu.interactable) { return; }
         FormManager.instance.getDialog().showDialog(Translator.Translator.instance().translate("leaveLevel"), (Dialog.Return ret) =>
         {
-            if (ret == Dialog.Return.Yes) {
+            if (ret == Dialog.Return.OK) {
                 GameManager.instance.OnClickLevels();
             }
         });

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Persistence;
+using static Persistence;
 using Translator;
 using UnityEngine;
 using UnityEngine.UI;
@@ -199,7 +199,7 @@ public class LevelForm : MonoBehaviour
         // Every button is reset first, so a repeated refresh doesn't keep stale lock states.
         foreach (ButtonLevelUI item in levelsButtonUI)
         {
-            if (Persistence.Persistence.isPremium())
+            if (Persistence.isPremium())
                 item.UnLock();
             else
                 item.Lock();
@@ -208,7 +208,7 @@ public class LevelForm : MonoBehaviour
         // The first level is always playable, even without premium or saved progress.
         levelsButtonUI[0].UnLock();
 
-        Levels w = Persistence.Persistence.loadWorld((int) _currentWorld);
+        Levels w = Persistence.loadWorld((int) _currentWorld);
 
         if (w == null)
         {
@@ -236,7 +236,7 @@ public class LevelForm : MonoBehaviour
         //if done last level
         //if not premium
 
-        if (!Persistence.Persistence.isPremium())
+        if (!Persistence.isPremium())
         {
             Persistence.Level last = w.getLastLevelCompleted();
             if (last != null)
@@ -265,7 +265,7 @@ public class LevelForm : MonoBehaviour
 
     private int getNextLevel()
     {
-        Persistence.Level last = Persistence.Persistence.getLastLevelCompletedInWorld((int) _currentWorld);
+        Persistence.Level last = Persistence.getLastLevelCompletedInWorld((int) _currentWorld);
         if (last != null)
         {
             return last.id + 1;

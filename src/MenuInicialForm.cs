@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System.Collections;
 
 using Communs;
-using Persistence;
+using static Persistence;
 
 public class MenuInicialForm : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Telsavo;
 using Communs;
 
 public class Star : Selectable

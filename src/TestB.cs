@@ -56,9 +56,9 @@ public class TestB : MonoBehaviour
             }
             inside = true;      
             
-            directionOfBirdFromPlanet = (transform.position - bird.position).normalized;
+            this.directionOfBirdFromPlanet = (transform.position - bird.position).normalized;
 
-            bird.gameObject.GetComponent<Rigidbody2D>().AddForce(directionOfBirdFromPlanet * gravitationalForce);
+            bird.gameObject.GetComponent<Rigidbody2D>().AddForce(this.directionOfBirdFromPlanet * gravitationalForce);
 
             Vector2 directionOfPlanetFromBird = (transform.position - bird.position);
             Vector2 directionOfBirdFromPlanet = (bird.position - transform.position);
