@@ -1,0 +1,82 @@
+using UnityEngine;
+
+/// <summary>
+/// The ball. A rocket drives it for a while; a planet keeps it on an orbit until a rocket or a
+/// reset ends it.
+/// </summary>
+public class Ball : MonoBehaviour
+{
+    private Rigidbody2D _rigidBody;
+    private SpaceShip _rocket;
+    private SpacePlanet _planet;
+
+    /// <summary>
+    /// Each step the ball is put back on the planet's circle and moves along it at its current speed.
+    /// </summary>
+    void FixedUpdate()
+    {
+        if (!_planet || _rocket)
+        {
+            return;
+        }
+
+        Vector2 center = _planet.getCenter();
+        Vector2 offset = (Vector2)transform.position - center;
+        Vector2 radial = offset.sqrMagnitude > 0 ? offset.normalized : Vector2.right;
+        float speed = getRig().velocity.magnitude;
+
+        Vector2 position = center + radial * _planet.getRadius();
+        transform.position = new Vector3(position.x, position.y, transform.position.z);
+        // (-y, x) is the counter-clockwise tangent; direction -1 turns it clockwise.
+        getRig().velocity = new Vector2(-radial.y, radial.x) * (_planet.getDirection() * speed);
+    }
+
+    public void OnTriggerEnter2D(Collider2D other)
+    {
+        Star star = other.GetComponent<Star>();
+        if (star)
+        {
+            star.hit();
+        }
+
+        GravityChanger gravityChanger = other.GetComponent<GravityChanger>();
+        if (gravityChanger)
+        {
+            gravityChanger.hit();
+        }
+    }
+
+    public Rigidbody2D getRig()
+    {
+        if (!_rigidBody)
+        {
+            _rigidBody = GetComponent<Rigidbody2D>();
+        }
+        return _rigidBody;
+    }
+
+    public SpaceShip attachedRocket()
+    {
+        return _rocket;
+    }
+
+    public void setRocket(SpaceShip ship)
+    {
+        _rocket = ship;
+        _planet = null;
+    }
+
+    public void deattachRocket()
+    {
+        if (_rocket)
+        {
+            _rocket.destroy();
+        }
+        _rocket = null;
+    }
+
+    public void setOrbitPlanet(SpacePlanet planet)
+    {
+        _planet = planet;
+    }
+}

@@ -1,0 +1,19 @@
+// Stand-in for the Google Mobile Ads SDK: an ad request and its builder.
+namespace GoogleMobileAds.Api
+{
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public Builder AddTestDevice(string deviceId)
+            {
+                return this;
+            }
+
+            public AdRequest Build()
+            {
+                return new AdRequest();
+            }
+        }
+    }
+}
