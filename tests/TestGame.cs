@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection.Emit;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.UI;
@@ -29,9 +30,19 @@ public static class TestGame
         Application.persistentDataPath = _prefsFolder;
         AdNetworkStandIn.reset();
         // Static initializers run once per real process; a new game process runs them again.
-        typeof(Persistence).TypeInitializer.Invoke(null, null);
-        typeof(APP).TypeInitializer.Invoke(null, null);
+        runStaticInitializer(typeof(Persistence));
+        runStaticInitializer(typeof(APP));
         typeof(Translator.Translator).GetField("_translator", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+    }
+
+    /// <summary>The runtime runs a type's static constructor once; a direct call runs it again.</summary>
+    static void runStaticInitializer(Type type)
+    {
+        var method = new DynamicMethod("cctor", null, Type.EmptyTypes, type.Module, true);
+        ILGenerator il = method.GetILGenerator();
+        il.Emit(OpCodes.Call, type.TypeInitializer);
+        il.Emit(OpCodes.Ret);
+        method.Invoke(null, null);
     }
 
     /// <summary>fresh() then the example's start: scene built, loaded, playing, one frame run.</summary>
