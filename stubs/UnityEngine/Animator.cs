@@ -1,12 +1,8 @@
-// Stand-in for the Unity engine: Animator (parameters are held; nothing is animated).
-using System.Collections.Generic;
-
+// Stand-in for the Unity engine: Animator (the last trigger is held; nothing is animated).
 namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
-
         /// <summary>Stand-in: the name of the last trigger set.</summary>
         public string lastTrigger { get; private set; }
 
@@ -17,13 +13,6 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value)
         {
-            _bools[name] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            bool value;
-            return _bools.TryGetValue(name, out value) && value;
         }
     }
 }

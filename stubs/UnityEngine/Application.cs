@@ -29,22 +29,16 @@ namespace UnityEngine
         public static void OpenURL(string url) => Console.WriteLine("[OpenURL] " + url);
 
         static string _persistentDataPath = Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "gravity-game");
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "physics-puzzle");
 
         /// <summary>Where PlayerPrefs keeps its file; setting it makes PlayerPrefs read that folder's file.</summary>
         public static string persistentDataPath
         {
-            get => _persistentDataPath;
+            internal get => _persistentDataPath;
             set { _persistentDataPath = value; PlayerPrefs.reload(); }
         }
     }
 
-    public enum SystemLanguage
-    {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English,
-        Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Icelandic = 19, Indonesian, Italian,
-        Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian,
-        SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese,
-        ChineseSimplified, ChineseTraditional, Unknown, Hungarian = 18
-    }
+    /// <summary>Only the languages the game's dictionary has (its ids match these names), and Unknown.</summary>
+    public enum SystemLanguage { English = 10, Portuguese = 28, Unknown = 42 }
 }

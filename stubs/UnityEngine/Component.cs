@@ -12,7 +12,6 @@ namespace UnityEngine
         public GameObject gameObject => gameObjectRef;
         public Transform transform => gameObjectRef.transform;
         public override string name { get => gameObjectRef.name; set => gameObjectRef.name = value; }
-        public string tag { get => gameObjectRef.tag; set => gameObjectRef.tag = value; }
         public bool CompareTag(string tag) => gameObjectRef.CompareTag(tag);
 
         public T GetComponent<T>() => gameObjectRef.GetComponent<T>();

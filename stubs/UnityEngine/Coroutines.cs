@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: coroutines (YieldInstruction, Coroutine, WaitForSeconds, WaitForEndOfFrame) and Invoke.
+// Stand-in for the Unity engine: coroutines (Coroutine, WaitForSeconds, WaitForEndOfFrame) and Invoke.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -6,20 +6,18 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class YieldInstruction { }
-
     /// <summary>Resumes the coroutine once that much scaled time has passed.</summary>
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
     /// <summary>Resumes the coroutine at the end of the frame, after every Update and coroutine.</summary>
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 
     /// <summary>A running coroutine; yielding it waits until it ends.</summary>
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;

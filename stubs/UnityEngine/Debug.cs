@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Debug log (stdout for logs, stderr for warnings and errors).
+// Stand-in for the Unity engine: Debug log (stdout for logs, stderr for errors).
 using System;
 
 namespace UnityEngine
@@ -6,7 +6,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
 
         /// <summary>An exception a script message threw: printed with its stack, the frame goes on.</summary>

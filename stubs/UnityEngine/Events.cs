@@ -8,7 +8,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     [Serializable]
     public abstract class UnityEventBase
@@ -32,7 +31,7 @@ namespace UnityEngine.Events
             m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
         }
 
-        protected void invokePersistent(Type[] types, object[] args)
+        internal void invokePersistent(Type[] types, object[] args)
         {
             foreach (PersistentCall call in m_PersistentCalls.ToArray())
             {
@@ -105,34 +104,18 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
-        [NonSerialized] private List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
-
-        public void AddListener(UnityAction<T0> call)
-        {
-            _listeners.Add(call);
-        }
-
-        public void Invoke(T0 arg0)
+        internal void Invoke(T0 arg0)
         {
             invokePersistent(new[] { typeof(T0) }, new object[] { arg0 });
-            foreach (UnityAction<T0> call in _listeners.ToArray()) call(arg0);
         }
     }
 
     [Serializable]
     public class UnityEvent<T0, T1> : UnityEventBase
     {
-        [NonSerialized] private List<UnityAction<T0, T1>> _listeners = new List<UnityAction<T0, T1>>();
-
-        public void AddListener(UnityAction<T0, T1> call)
-        {
-            _listeners.Add(call);
-        }
-
         public void Invoke(T0 arg0, T1 arg1)
         {
             invokePersistent(new[] { typeof(T0), typeof(T1) }, new object[] { arg0, arg1 });
-            foreach (UnityAction<T0, T1> call in _listeners.ToArray()) call(arg0, arg1);
         }
     }
 }

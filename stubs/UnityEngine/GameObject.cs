@@ -27,8 +27,7 @@ namespace UnityEngine
         }
 
         public Transform transform => _transform;
-        public GameObject gameObject => this;
-        public string tag { get; set; } = "Untagged";
+        public string tag { internal get; set; } = "Untagged";
         public bool CompareTag(string tag) => this.tag == tag;
 
         public bool activeSelf => _activeSelf;
@@ -55,7 +54,7 @@ namespace UnityEngine
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             var c = attach((Component)Activator.CreateInstance(type, true));
             if (Host.isLive(this)) Host.wake(c);
@@ -71,7 +70,7 @@ namespace UnityEngine
         }
 
         /// <summary>Self first (always searched, as in Unity), then children depth-first; inactive children only when asked.</summary>
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        internal T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {

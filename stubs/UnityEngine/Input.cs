@@ -3,24 +3,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended = 3 }
 
-    public enum KeyCode
-    {
-        None = 0,
-        Return = 13,
-        Escape = 27,
-        Space = 32,
-        Delete = 127,
-        RightArrow = 275,
-        LeftArrow = 276,
-        Mouse0 = 323
-    }
+    public enum KeyCode { Space = 32 }
 
     public struct Touch
     {
-        public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
+        public Vector2 position { get; internal set; }
+        public TouchPhase phase { get; internal set; }
     }
 
     public static class Input

@@ -26,9 +26,6 @@ namespace UnityEngine
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         /// <summary>Clones a GameObject's whole hierarchy (a Component: its GameObject's, returning the clone's match).</summary>
-        public static Object Instantiate(Object original) => Clone.instantiate(original, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone.instantiate(original, position, rotation);
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone.instantiate(original, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone.instantiate(original, position, rotation);
 
         /// <summary>At the end of the frame (at once in edit mode).</summary>

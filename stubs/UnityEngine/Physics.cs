@@ -19,7 +19,9 @@ namespace UnityEngine
                 if (body.bodyType == RigidbodyType2D.Static) continue;
                 if (body.bodyType == RigidbodyType2D.Dynamic)
                     body.velocity += gravity * body.gravityScale * dt;
-                body.transform.position += (Vector3)(body.velocity * dt);
+                Vector3 p = body.transform.position;
+                Vector2 d = body.velocity * dt;
+                body.transform.position = new Vector3(p.x + d.x, p.y + d.y, p.z);
             }
         }
     }
@@ -28,14 +30,13 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float angularVelocity;
-        public float mass = 1f;
         public float gravityScale = 1f;
         [SerializeField] private RigidbodyType2D m_BodyType = RigidbodyType2D.Dynamic;
 
         /// <summary>Setting Static stops the body.</summary>
         public RigidbodyType2D bodyType
         {
-            get { return m_BodyType; }
+            internal get { return m_BodyType; }
             set
             {
                 m_BodyType = value;
@@ -49,16 +50,15 @@ namespace UnityEngine
 
         public bool isKinematic
         {
-            get { return m_BodyType == RigidbodyType2D.Kinematic; }
             set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
         }
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
             if (mode == ForceMode2D.Impulse)
-                velocity += force / mass;
+                velocity += force;
             else
-                velocity += force / mass * Time.fixedDeltaTime;
+                velocity += force * Time.fixedDeltaTime;
         }
     }
 
@@ -86,7 +86,5 @@ namespace UnityEngine
         }
 
         public Collider2D collider { get; }
-
-        public GameObject gameObject { get { return collider.gameObject; } }
     }
 }

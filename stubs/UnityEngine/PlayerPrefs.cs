@@ -66,12 +66,6 @@ namespace UnityEngine
             save();
         }
 
-        public static void DeleteAll()
-        {
-            _store = new Store();
-            save();
-        }
-
         /// <summary>Drops the cache; the file is read again on next use (a new process or a new persistentDataPath).</summary>
         internal static void reload()
         {

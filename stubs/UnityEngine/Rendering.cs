@@ -5,9 +5,9 @@ using StbImageWriteSharp;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4 }
+    public enum TextureFormat { RGB24 = 3 }
 
-    public enum SpriteDrawMode { Simple, Sliced, Tiled }
+    public enum SpriteDrawMode { Tiled = 2 }
 
     public class Renderer : Component
     {
@@ -67,7 +67,7 @@ namespace UnityEngine
         {
         }
 
-        public Material(Material source)
+        internal Material(Material source)
         {
             name = source.name;
             foreach (var pair in source._floats) _floats[pair.Key] = pair.Value;
@@ -162,7 +162,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public bool orthographic = true;
         public float orthographicSize = 5f;
 
         /// <summary>The first enabled, active camera tagged MainCamera.</summary>

@@ -10,11 +10,10 @@ namespace UnityEngine
         internal static bool inFixedStep;
 
         /// <summary>0 freezes scaled time (time, deltaTime, WaitForSeconds, Invoke, FixedUpdate).</summary>
-        public static float timeScale { get; set; } = 1f;
+        public static float timeScale { internal get; set; } = 1f;
         /// <summary>Inside FixedUpdate this is fixedDeltaTime, as in Unity.</summary>
         public static float deltaTime => inFixedStep ? fixedDeltaTime : _deltaTime;
         public static float fixedDeltaTime => (float)Step;
-        public static float time => (float)_time;
         public static float timeSinceLevelLoad => (float)(_time - _levelStart);
         /// <summary>Unscaled: 0.02 s a frame whatever timeScale is.</summary>
         public static float realtimeSinceStartup => (float)_realtime;

@@ -15,7 +15,7 @@ namespace UnityEngine
 
         internal Transform() { }
 
-        public Transform parent => _parent;
+        internal Transform parent => _parent;
         public int childCount => _children.Count;
         public Transform GetChild(int index) => _children[index];
         /// <summary>Over a copy of the children, so the loop may destroy or move them.</summary>

@@ -23,7 +23,7 @@ namespace GoogleMobileAds.Api
             _loaded = !AdNetworkStandIn.failLoads;
             if (!_loaded && OnAdFailedToLoad != null)
             {
-                OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+                OnAdFailedToLoad(this, new AdFailedToLoadEventArgs());
             }
         }
 
