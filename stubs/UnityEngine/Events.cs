@@ -31,7 +31,7 @@ namespace UnityEngine.Events
             m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
         }
 
-        internal void invokePersistent(Type[] types, object[] args)
+        internal void invokePersistent(object[] args)
         {
             foreach (PersistentCall call in m_PersistentCalls.ToArray())
             {
@@ -40,16 +40,15 @@ namespace UnityEngine.Events
                 MethodInfo method = null;
                 if (call.target is GameObject go)
                 {
-                    foreach (Component c in go.GetComponentsInChildren<Component>(true))
+                    foreach (Component c in go.components)
                     {
-                        if (c.gameObject != go) continue;
-                        method = findMethod(c.GetType(), call.methodName, types);
+                        method = Messages.find(c.GetType(), call.methodName, args);
                         if (method != null) { receiver = c; break; }
                     }
                 }
                 else
                 {
-                    method = findMethod(receiver.GetType(), call.methodName, types);
+                    method = Messages.find(receiver.GetType(), call.methodName, args);
                 }
                 if (method == null) continue;
                 try
@@ -61,26 +60,6 @@ namespace UnityEngine.Events
                     ExceptionDispatchInfo.Capture(e.InnerException).Throw();
                 }
             }
-        }
-
-        private static MethodInfo findMethod(Type type, string name, Type[] types)
-        {
-            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-            for (Type t = type; t != null; t = t.BaseType)
-            {
-                foreach (MethodInfo m in t.GetMethods(flags))
-                {
-                    if (m.Name != name) continue;
-                    ParameterInfo[] ps = m.GetParameters();
-                    if (ps.Length == 0) return m;
-                    if (ps.Length != types.Length) continue;
-                    bool match = true;
-                    for (int i = 0; i < ps.Length; i++)
-                        if (!ps[i].ParameterType.IsAssignableFrom(types[i])) match = false;
-                    if (match) return m;
-                }
-            }
-            return null;
         }
     }
 
@@ -96,7 +75,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
-            invokePersistent(Type.EmptyTypes, null);
+            invokePersistent(Array.Empty<object>());
             foreach (UnityAction call in _listeners.ToArray()) call();
         }
     }
@@ -106,7 +85,7 @@ namespace UnityEngine.Events
     {
         internal void Invoke(T0 arg0)
         {
-            invokePersistent(new[] { typeof(T0) }, new object[] { arg0 });
+            invokePersistent(new object[] { arg0 });
         }
     }
 
@@ -115,7 +94,7 @@ namespace UnityEngine.Events
     {
         public void Invoke(T0 arg0, T1 arg1)
         {
-            invokePersistent(new[] { typeof(T0), typeof(T1) }, new object[] { arg0, arg1 });
+            invokePersistent(new object[] { arg0, arg1 });
         }
     }
 }

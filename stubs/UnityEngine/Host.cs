@@ -240,9 +240,6 @@ namespace UnityEngine
                     go.transform.detach();
                     markDestroyed(go);
                     break;
-                case Transform:
-                    Debug.LogError("Destroying the transform is not allowed; destroy the GameObject.");
-                    break;
                 case Component c:
                     disable(c);
                     if (c.awoken) Messages.send(c, "OnDestroy");
@@ -279,7 +276,7 @@ namespace UnityEngine
             if (m != null) call(c, m, Array.Empty<object>());
         }
 
-        /// <summary>With one argument, a method taking it is preferred to one taking none.</summary>
+        /// <summary>A method taking the arguments is preferred to one taking none.</summary>
         internal static MethodInfo find(Type type, string name, object[] args)
         {
             for (var t = type; t != null && t != typeof(Object); t = t.BaseType)
@@ -290,13 +287,18 @@ namespace UnityEngine
                     if (m.Name != name || m.IsGenericMethodDefinition) continue;
                     var ps = m.GetParameters();
                     if (ps.Length == 0) none = m;
-                    else if (ps.Length == 1 && args.Length == 1 &&
-                             (args[0] == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(args[0])))
-                        return m;
+                    else if (ps.Length == args.Length && takes(ps, args)) return m;
                 }
                 if (none != null) return none;
             }
             return null;
+        }
+
+        static bool takes(ParameterInfo[] ps, object[] args)
+        {
+            for (int i = 0; i < ps.Length; i++)
+                if (args[i] == null ? ps[i].ParameterType.IsValueType : !ps[i].ParameterType.IsInstanceOfType(args[i])) return false;
+            return true;
         }
 
         /// <summary>An exception is printed and the caller goes on, as in Unity.</summary>
