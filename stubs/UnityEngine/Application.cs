@@ -40,5 +40,5 @@ namespace UnityEngine
     }
 
     /// <summary>Only the languages the game's dictionary has (its ids match these names), and Unknown.</summary>
-    public enum SystemLanguage { English = 10, Portuguese = 28, Unknown = 42 }
+    public enum SystemLanguage { English, Portuguese, Unknown }
 }

@@ -15,17 +15,17 @@ namespace UnityEngine
     /// </summary>
     internal static class Clone
     {
-        internal static Object instantiate(Object original, Vector3? position, Quaternion? rotation)
+        internal static Object instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
+            if (!original) throw new ArgumentException("Instantiate: no object to copy.");
             var source = original is Component comp ? comp.gameObject : original as GameObject;
             if (source == null) throw new NotSupportedException("Instantiate of " + original.GetType().Name + " is not supported by the stand-in.");
 
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             var root = shell(source, map);
             root.name = source.name + "(Clone)";
-            root.transform.localPosition = position ?? source.transform.position;
-            root.transform.localRotation = rotation ?? source.transform.rotation;
+            root.transform.localPosition = position;
+            root.transform.localRotation = rotation;
             foreach (var pair in map)
                 if (pair.Key is Component from && !(from is Transform))
                     copyFields(from.GetType(), from, pair.Value, map);

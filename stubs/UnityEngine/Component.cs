@@ -24,21 +24,21 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        [SerializeField] bool m_Enabled = true;
+        [SerializeField] bool _enabled = true;
 
         /// <summary>In play mode, on an active object, turning it on or off sends OnEnable or OnDisable.</summary>
         public bool enabled
         {
-            get => m_Enabled;
+            get => _enabled;
             set
             {
-                if (m_Enabled == value) return;
-                m_Enabled = value;
+                if (_enabled == value) return;
+                _enabled = value;
                 Host.enabledChanged(this);
             }
         }
 
-        internal override bool isEnabled => m_Enabled;
+        internal override bool isEnabled => _enabled;
     }
 
     public class MonoBehaviour : Behaviour

@@ -47,7 +47,7 @@ namespace UnityEngine
         {
             if (!owner.gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+                Debug.LogError("StartCoroutine on " + owner.name + ": the object is not active, nothing runs.");
                 return null;
             }
             var co = new Coroutine { owner = owner, routine = routine };
@@ -117,7 +117,7 @@ namespace UnityEngine
                 _invokes.Remove(inv);
                 if (!inv.owner) continue;
                 var m = Messages.find(inv.owner.GetType(), inv.method, Array.Empty<object>());
-                if (m == null) Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");
+                if (m == null) Debug.LogError("Invoke: " + inv.owner.GetType().Name + " has no method " + inv.method + ".");
                 else Messages.call(inv.owner, m, Array.Empty<object>());
             }
         }

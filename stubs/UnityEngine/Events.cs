@@ -13,47 +13,34 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         [Serializable]
-        private class PersistentCall
+        private class SceneCall
         {
             public Object target;
             public string methodName;
         }
 
         /// <summary>Serialized, so Instantiate copies the calls and remaps their targets to the clone.</summary>
-        [SerializeField] private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+        [SerializeField] private List<SceneCall> _sceneCalls = new List<SceneCall>();
 
         /// <summary>
         /// Scene wiring: on Invoke, calls methodName (private allowed; no parameters or the event's)
-        /// on the target component, or on the first component of the target GameObject that has it.
+        /// on the target component.
         /// </summary>
         public void AddPersistentListener(Object target, string methodName)
         {
-            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+            _sceneCalls.Add(new SceneCall { target = target, methodName = methodName });
         }
 
         internal void invokePersistent(object[] args)
         {
-            foreach (PersistentCall call in m_PersistentCalls.ToArray())
+            foreach (SceneCall call in _sceneCalls.ToArray())
             {
                 if (call.target == null) continue;
-                object receiver = call.target;
-                MethodInfo method = null;
-                if (call.target is GameObject go)
-                {
-                    foreach (Component c in go.components)
-                    {
-                        method = Messages.find(c.GetType(), call.methodName, args);
-                        if (method != null) { receiver = c; break; }
-                    }
-                }
-                else
-                {
-                    method = Messages.find(receiver.GetType(), call.methodName, args);
-                }
+                MethodInfo method = Messages.find(call.target.GetType(), call.methodName, args);
                 if (method == null) continue;
                 try
                 {
-                    method.Invoke(receiver, method.GetParameters().Length == 0 ? null : args);
+                    method.Invoke(call.target, method.GetParameters().Length == 0 ? null : args);
                 }
                 catch (TargetInvocationException e)
                 {

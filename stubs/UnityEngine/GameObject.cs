@@ -14,7 +14,7 @@ namespace UnityEngine
         bool _activeSelf = true;
         Transform _transform;
 
-        public GameObject() : this("New Game Object") { }
+        public GameObject() : this("") { }
         public GameObject(string name) : this(name, Type.EmptyTypes) { }
         /// <summary>A RectTransform among the types makes the transform a RectTransform.</summary>
         public GameObject(string name, params Type[] components)
@@ -27,7 +27,7 @@ namespace UnityEngine
         }
 
         public Transform transform => _transform;
-        public string tag { internal get; set; } = "Untagged";
+        public string tag { internal get; set; } = "";
         public bool CompareTag(string tag) => this.tag == tag;
 
         public bool activeSelf => _activeSelf;

@@ -240,13 +240,6 @@ namespace UnityEngine
                     go.transform.detach();
                     markDestroyed(go);
                     break;
-                case Component c:
-                    disable(c);
-                    if (c.awoken) Messages.send(c, "OnDestroy");
-                    Coroutines.stop(c, true);
-                    c.gameObject.components.Remove(c);
-                    c.destroyed = true;
-                    break;
                 default:
                     obj.destroyed = true;
                     break;

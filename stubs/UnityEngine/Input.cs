@@ -3,9 +3,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Ended = 3 }
+    public enum TouchPhase { Began, Moved, Ended }
 
-    public enum KeyCode { Space = 32 }
+    public enum KeyCode { Space }
 
     public struct Touch
     {

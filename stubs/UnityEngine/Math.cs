@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Vector2, Vector3, Quaternion, Color, Mathf, Random, Rect.
 using System;
+using System.Globalization;
 using N = System.Numerics;
 
 namespace UnityEngine
@@ -29,7 +30,7 @@ namespace UnityEngine
 
         public override bool Equals(object o) => o is Vector2 v && x == v.x && y == v.y;
         public override int GetHashCode() => HashCode.Combine(x, y);
-        public override string ToString() => $"({x:F1}, {y:F1})";
+        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "x={0:0.###} y={1:0.###}", x, y);
     }
 
     public struct Vector3
@@ -59,7 +60,7 @@ namespace UnityEngine
 
         public override bool Equals(object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
         public override int GetHashCode() => HashCode.Combine(x, y, z);
-        public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
+        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "x={0:0.###} y={1:0.###} z={2:0.###}", x, y, z);
     }
 
     public struct Quaternion
@@ -102,8 +103,6 @@ namespace UnityEngine
             var m = new N.Matrix4x4(r.X, r.Y, r.Z, 0, u.X, u.Y, u.Z, 0, f.X, f.Y, f.Z, 0, 0, 0, 0, 1);
             return from(N.Quaternion.CreateFromRotationMatrix(m));
         }
-
-        public override string ToString() => $"({x:F5}, {y:F5}, {z:F5}, {w:F5})";
     }
 
     public struct Color
@@ -117,7 +116,6 @@ namespace UnityEngine
 
         public override bool Equals(object o) => o is Color c && r == c.r && g == c.g && b == c.b && a == c.a;
         public override int GetHashCode() => HashCode.Combine(r, g, b, a);
-        public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
     }
 
     public static class Mathf

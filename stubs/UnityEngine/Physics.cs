@@ -31,15 +31,15 @@ namespace UnityEngine
         public Vector2 velocity;
         public float angularVelocity;
         public float gravityScale = 1f;
-        [SerializeField] private RigidbodyType2D m_BodyType = RigidbodyType2D.Dynamic;
+        [SerializeField] private RigidbodyType2D _bodyType = RigidbodyType2D.Dynamic;
 
         /// <summary>Setting Static stops the body.</summary>
         public RigidbodyType2D bodyType
         {
-            internal get { return m_BodyType; }
+            internal get { return _bodyType; }
             set
             {
-                m_BodyType = value;
+                _bodyType = value;
                 if (value == RigidbodyType2D.Static)
                 {
                     velocity = Vector2.zero;

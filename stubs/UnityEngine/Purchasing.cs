@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.Purchasing, an app store that declines every purchase unless a test approves one.
+// Stand-in for Unity's in-app purchasing package (UnityEngine.Purchasing): an app store that declines every purchase unless a test approves one.
 using System;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -7,8 +7,8 @@ namespace UnityEngine.Purchasing
 {
     public enum PurchaseFailureReason
     {
-        UserCancelled = 4,
-        PaymentDeclined = 5
+        UserCancelled,
+        PaymentDeclined
     }
 
     public class Product

@@ -5,16 +5,16 @@ using StbImageWriteSharp;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { RGB24 = 3 }
+    public enum TextureFormat { RGB24 }
 
-    public enum SpriteDrawMode { Tiled = 2 }
+    public enum SpriteDrawMode { Tiled }
 
     public class Renderer : Component
     {
         public bool enabled = true;
         public string sortingLayerName = "Default";
         public int sortingOrder;
-        [SerializeField] private Material m_Material;
+        [SerializeField] private Material _material;
         [System.NonSerialized] private bool _ownMaterial;
 
         /// <summary>This renderer's own material: a copy of the shared one made on first read.</summary>
@@ -24,24 +24,24 @@ namespace UnityEngine
             {
                 if (!_ownMaterial)
                 {
-                    m_Material = m_Material != null ? new Material(m_Material) : new Material();
+                    _material = _material != null ? new Material(_material) : new Material();
                     _ownMaterial = true;
                 }
-                return m_Material;
+                return _material;
             }
             set
             {
-                m_Material = value;
+                _material = value;
                 _ownMaterial = true;
             }
         }
 
         public Material sharedMaterial
         {
-            get { return m_Material; }
+            get { return _material; }
             set
             {
-                m_Material = value;
+                _material = value;
                 _ownMaterial = false;
             }
         }
@@ -111,7 +111,7 @@ namespace UnityEngine
         public int width { get; }
         public int height { get; }
 
-        /// <summary>Nothing is drawn, so the screen is the main camera's background colour (black without a camera).</summary>
+        /// <summary>Nothing is drawn, so the screen is the main camera's background colour (black without a camera or a level).</summary>
         public void ReadPixels(Rect source, int destX, int destY)
         {
             Camera camera = Camera.main;
@@ -161,7 +161,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
+        public Color backgroundColor = Color.black;
         public float orthographicSize = 5f;
 
         /// <summary>The first enabled, active camera tagged MainCamera.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.UI components (values held, nothing drawn).
+// Stand-in for Unity's UI package: UnityEngine.UI components (values held, nothing drawn).
 using System;
 using UnityEngine.Events;
 

@@ -4,7 +4,8 @@ namespace GoogleMobileAds.Api
     public static class AdNetworkStandIn
     {
         /// <summary>
-        /// While true, every LoadAd raises OnAdFailedToLoad and the ad stays unloaded.
+        /// While true, every interstitial and rewarded video LoadAd raises OnAdFailedToLoad and the ad
+        /// stays unloaded. Banners are not affected.
         /// </summary>
         public static bool failLoads;
 
