@@ -3,7 +3,8 @@
 //   click PATH                  tap the Button at PATH (active and interactable), then one frame
 //   call PATH METHOD [ARG]      SendMessage(METHOD, ARG as int, float or string), then one frame
 //   hit PATH                    the ball touched PATH: trigger or collision messages to both, then one frame
-//   drag X Y                    pointer held at screen point (X, Y) for one frame
+//   drag X Y                    pointer held at screen point (X, Y) for one frame; a press begins
+//                               with the first of consecutive drags and ends at the next frame
 //   touch began|moved|ended X Y a touch at screen point (X, Y) for one frame
 //   key NAME                    a key (KeyCode name) held for one frame
 //   wait SECONDS                run the frames of that much game time

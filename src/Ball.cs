@@ -1,14 +1,17 @@
 using UnityEngine;
 
 /// <summary>
-/// The ball. A rocket drives it for a while; a planet keeps it on an orbit until a rocket or a
-/// reset ends it.
+/// The ball. A rocket drives it for a while; a planet keeps it on an orbit until a rocket, a reset
+/// or something that moves the ball off it (an impulse) ends it.
 /// </summary>
 public class Ball : MonoBehaviour
 {
     private Rigidbody2D _rigidBody;
     private SpaceShip _rocket;
     private SpacePlanet _planet;
+    private bool _onOrbit;
+    private Vector2 _orbitPosition;
+    private float _orbitSpeed;
 
     /// <summary>
     /// Each step the ball is put back on the planet's circle and moves along it at its current speed.
@@ -17,6 +20,14 @@ public class Ball : MonoBehaviour
     {
         if (!_planet || _rocket)
         {
+            return;
+        }
+
+        // Farther from where the orbit put it than one step (speed and gravity) carries it: moved off.
+        float step = (_orbitSpeed + Physics2D.gravity.magnitude * getRig().gravityScale * Time.fixedDeltaTime) * Time.fixedDeltaTime;
+        if (_onOrbit && Vector2.Distance(transform.position, _orbitPosition) > step + 0.01f)
+        {
+            setOrbitPlanet(null);
             return;
         }
 
@@ -29,6 +40,9 @@ public class Ball : MonoBehaviour
         transform.position = new Vector3(position.x, position.y, transform.position.z);
         // (-y, x) is the counter-clockwise tangent; direction -1 turns it clockwise.
         getRig().velocity = new Vector2(-radial.y, radial.x) * (_planet.getDirection() * speed);
+        _orbitPosition = position;
+        _orbitSpeed = speed;
+        _onOrbit = true;
     }
 
     public void OnTriggerEnter2D(Collider2D other)
@@ -63,7 +77,7 @@ public class Ball : MonoBehaviour
     public void setRocket(SpaceShip ship)
     {
         _rocket = ship;
-        _planet = null;
+        setOrbitPlanet(null);
     }
 
     public void deattachRocket()
@@ -78,5 +92,6 @@ public class Ball : MonoBehaviour
     public void setOrbitPlanet(SpacePlanet planet)
     {
         _planet = planet;
+        _onOrbit = false;
     }
 }

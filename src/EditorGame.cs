@@ -2,40 +2,80 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Editing between runs: one piece at a time is selected, carries the handle and follows a held
-/// pointer. Play ends editing and Stop resumes it.
+/// Editing between runs: one piece at a time is selected and carries the handle. A press selects
+/// what it begins on, and only that piece follows the pointer until the press ends. Play ends
+/// editing and Stop resumes it.
 /// </summary>
 public class EditorGame : MonoBehaviour
 {
     public EditorSelectable editorSelectable;
 
     private Selectable _selected;
+    private Selectable _dragged;
     private bool _isEditing = true;
 
     void Update()
     {
-        if (!_isEditing || !_selected || !_selected.isEditable())
+        if (!_isEditing)
         {
             return;
         }
 
         Vector3 pointer;
+        bool began;
+        bool ended = false;
         if (Input.touchCount > 0)
         {
-            pointer = Input.GetTouch(0).position;
+            Touch touch = Input.GetTouch(0);
+            pointer = touch.position;
+            began = touch.phase == TouchPhase.Began;
+            ended = touch.phase == TouchPhase.Ended;
         }
         else if (Input.GetMouseButton(0))
         {
             pointer = Input.mousePosition;
+            began = Input.GetMouseButtonDown(0);
         }
         else
         {
+            _dragged = null;
             return;
         }
 
         Vector3 position = Camera.main.ScreenToWorldPoint(pointer);
-        position.z = _selected.transform.position.z;
-        _selected.transform.position = position;
+        if (began)
+        {
+            _dragged = pick(position);
+            if (_dragged)
+            {
+                select(_dragged);
+            }
+        }
+        if (_dragged && _dragged.isEditable())
+        {
+            position.z = _dragged.transform.position.z;
+            _dragged.transform.position = position;
+        }
+        if (ended)
+        {
+            _dragged = null;
+        }
+    }
+
+    /// <summary>
+    /// A placed piece under the point; in the level creator, any of the level's selectables too.
+    /// </summary>
+    private Selectable pick(Vector2 point)
+    {
+        foreach (Collider2D collider in Physics2D.OverlapPointAll(point))
+        {
+            Selectable selectable = collider.GetComponent<Selectable>();
+            if (selectable && (selectable is Puzzle || GameManager.instance.isLevelCreatorMode()))
+            {
+                return selectable;
+            }
+        }
+        return null;
     }
 
     /// <summary>
@@ -61,6 +101,7 @@ public class EditorGame : MonoBehaviour
     public void Play()
     {
         select(null);
+        _dragged = null;
         _isEditing = false;
     }
 

@@ -17,6 +17,7 @@ public class MenuAndLevelJobTests
     static bool locked(int n) => G.get<Image>(lv(n) + "/Lock").enabled;
     static bool star(int level, int n) => G.get<Image>(lv(level) + "/Stars/Star" + n).enabled;
     static string page() => G.text("Canvas/Levels/PageDisplay");
+    static float outline(GameObject piece) => piece.GetComponent<SpriteRenderer>().material.GetFloat("_ShowOutLine");
     static void save(int id, int stars) => Persistence.saveLevel(new Persistence.Level { id = id, strs = stars, ok = true });
 
     /// <summary>A new process; its save has earth levels 1..done with stars each (and premium); then the scene starts.</summary>
@@ -145,20 +146,28 @@ public class MenuAndLevelJobTests
         G.click(Slot1);
         Assert.Equal("0", G.text(Slot1 + "/Count"));
         Assert.False(G.get<Button>(Slot1).interactable);
-        GameObject first = G.find("SandBox/Puzzles/wood(Clone)[1]"), piece = G.find("SandBox/Puzzles/wood(Clone)[2]");
-        Assert.Equal(0f, first.GetComponent<SpriteRenderer>().material.GetFloat("_ShowOutLine"));
-        Assert.Equal(1f, piece.GetComponent<SpriteRenderer>().material.GetFloat("_ShowOutLine"));
+        GameObject piece = G.find("SandBox/Puzzles/wood(Clone)[1]"), second = G.find("SandBox/Puzzles/wood(Clone)[2]");
+        Assert.Equal((0f, 1f), (outline(piece), outline(second)));
         Assert.True(G.shown("Canvas/EditorSelectable"));
 
-        Vector3 point = new Vector3(810, 1440, 0);
-        Input.SetMouse(point, true);
-        Host.Frame();
+        Vector3 at = Camera.main.WorldToScreenPoint(Vector3.zero), point = new Vector3(810, 1440, 0);
+        G.press(point);
+        Assert.Equal((Vector3.zero, Vector3.zero), (piece.transform.position, second.transform.position));
+        G.press(at, point);
         Vector3 world = Camera.main.ScreenToWorldPoint(point);
         Assert.Equal(world.x, piece.transform.position.x, 3);
         Assert.Equal(world.y, piece.transform.position.y, 3);
+        Assert.Equal((1f, 0f), (outline(piece), outline(second)));
 
+        playStop();
+        Assert.False(G.shown("Canvas/EditorSelectable"));
+        G.press(point);
+        Assert.True(G.shown("Canvas/EditorSelectable"));
         G.click("Canvas/EditorSelectable/Delete");
         Assert.True(piece == null);
+        Transform star = G.find(G.levelPath(3) + "/Esencials/Stars/Star1").transform;
+        G.press(Camera.main.WorldToScreenPoint(star.position), point);
+        Assert.Equal(new Vector3(-1, 1.5f, 0), star.position);
         Assert.Equal("1", G.text(Slot1 + "/Count"));
         Assert.True(G.get<Button>(Slot1).interactable);
         Assert.False(G.shown("Canvas/EditorSelectable"));

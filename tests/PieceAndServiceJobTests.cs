@@ -68,8 +68,7 @@ public class PieceAndServiceJobTests
         Assert.False(TestGame.shown("Canvas/Tutorial/Slot"));
         Assert.Equal(place, TestGame.find("Canvas/Tutorial/Puzzle").transform.position);
         Assert.True(TestGame.shown(sol));
-        Input.SetMouse(place, true);
-        Host.Frame();
+        TestGame.press(Camera.main.WorldToScreenPoint(Vector3.zero), place);
         Assert.False(TestGame.shown("Canvas/Tutorial/Puzzle"));
         Assert.Equal(TestGame.find("Canvas/HUD/Action").transform.position, TestGame.find("Canvas/Tutorial/Play").transform.position);
         TestGame.click("Canvas/HUD/Action");
@@ -93,6 +92,9 @@ public class PieceAndServiceJobTests
         Assert.Equal(new[] { Puzzle.TYPE.wood, Puzzle.TYPE.wood, Puzzle.TYPE.trunk }, Array.ConvertAll(pieces, p => p.type));
         Assert.Equal(new Vector3(1.5f, -1, 0), pieces[2].transform.position);
         Assert.Equal("100", TestGame.text("Canvas/HUD/Slots/Slot(Clone)[8]/Count"));
+        Transform star = TestGame.find(TestGame.levelPath(3) + "/Esencials/Stars/Star1").transform;
+        TestGame.press(Camera.main.WorldToScreenPoint(star.position), new Vector3(540, 1440, 0));
+        Assert.Equal(new Vector3(0, 2.5f, 0), star.position);
 
         pieces[2].transform.position = new Vector3(1, 2, 0);
         Level copy = lc.save();
@@ -197,6 +199,23 @@ public class PieceAndServiceJobTests
         Assert.NotEqual(start, meteor.position);
         TestGame.click("Canvas/HUD/Action");
         Assert.Equal(start, meteor.position);
+    }
+
+    /// J16 (space): an impulse launches the ball off a planet's orbit at the space force, 0.8 along its right.
+    [Fact]
+    public void impulseLaunchesOffOrbit()
+    {
+        creator("Levels/space/level_1");
+        place(6, Vector3.right);
+        TestGame.click("Canvas/HUD/Action");
+        Ball ball = UnityEngine.Object.FindObjectOfType<Ball>();
+        TestGame.hit("SandBox/Level/level_1(Clone)/Elements/Planet");
+        TestGame.wait(0.5f);
+        Assert.Equal(1.4f, Vector2.Distance(ball.transform.position, new Vector2(1.5f, 2)), 0.01);
+        TestGame.hit("SandBox/Puzzles/impulse(Clone)");
+        TestGame.wait(0.5f);
+        Assert.Equal(0.8f, ball.getRig().velocity.x, 0.001);
+        Assert.Equal(26 * 0.02f * 0.8f, ball.transform.position.x, 0.001);
     }
 
     static string[] texts(CultureInfo culture)

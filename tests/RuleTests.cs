@@ -1,4 +1,5 @@
 using Ads;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -190,6 +191,20 @@ public class RuleTests
         Assert.Equal(3, mi().getRepeatCount());
         G.click("Canvas/Report/Main/Repeat");
         Assert.True(mi().firstTimeCompleting);
+    }
+
+    /// <summary>A rewarded video's callbacks end with its close: the next video's failed preload says nothing.</summary>
+    [Fact]
+    public void RewardedCallbacksEndWithTheVideo()
+    {
+        G.start();
+        P.saveLevel(lv(0, 1, 1));
+        G.openLevel("Earth", 2);
+        AdNetworkStandIn.failLoads = true;
+        G.click("Canvas/HUD/Solution");
+        G.click("Canvas/Dialog/Ok");
+        Assert.True(G.shown(G.levelPath(2) + "/Solution"));
+        Assert.False(G.shown("Canvas/Dialog"));
     }
 
     /// <summary>Ad cooldown: 0 s always; 30 s counted on real time from startup, then from each show, also at timeScale 0.</summary>

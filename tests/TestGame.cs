@@ -87,6 +87,17 @@ public static class TestGame
         Commands.run("hit " + path);
     }
 
+    /// <summary>A press that begins at the first screen point and is held through the others, a frame each, then released.</summary>
+    public static void press(params Vector3[] points)
+    {
+        foreach (Vector3 point in points)
+        {
+            Input.SetMouse(point, true);
+            Host.Frame();
+        }
+        Host.Frame();
+    }
+
     public static void wait(float seconds)
     {
         Host.Run(seconds);

@@ -44,13 +44,20 @@ namespace Ads
         }
 
         /// <summary>
-        /// The callbacks replace those of the previous show.
+        /// The callbacks belong to this show: they are cleared when the video closes, before the
+        /// next one preloads.
         /// </summary>
         public void showRewarded(UnityAction onRewarded, UnityAction onFailed, UnityAction onClosed)
         {
             _rewardedEvents.onRewarded = onRewarded;
             _rewardedEvents.onFailed = onFailed;
-            _rewardedEvents.onClosed = onClosed;
+            _rewardedEvents.onClosed = () =>
+            {
+                _rewardedEvents.onRewarded = null;
+                _rewardedEvents.onFailed = null;
+                _rewardedEvents.onClosed = null;
+                onClosed();
+            };
             _rewarded.show();
         }
     }

@@ -17,7 +17,7 @@ namespace UnityEngine
     {
         private static readonly List<Touch> _touches = new List<Touch>();
         private static readonly HashSet<KeyCode> _keys = new HashSet<KeyCode>();
-        private static bool _mouseHeld;
+        private static bool _mouseHeld, _mouseHeldBefore;
 
         public static int touchCount { get { return _touches.Count; } }
 
@@ -36,6 +36,12 @@ namespace UnityEngine
         public static bool GetMouseButton(int button)
         {
             return button == 0 && _mouseHeld;
+        }
+
+        /// <summary>The first frame of a press: held now, not in the frame before.</summary>
+        public static bool GetMouseButtonDown(int button)
+        {
+            return button == 0 && _mouseHeld && !_mouseHeldBefore;
         }
 
         /// <summary>Stand-in: one touch at a screen point, for the next frame.</summary>
@@ -63,12 +69,14 @@ namespace UnityEngine
         {
             _touches.Clear();
             _keys.Clear();
+            _mouseHeldBefore = _mouseHeld;
             _mouseHeld = false;
         }
 
         internal static void reset()
         {
             endFrame();
+            _mouseHeldBefore = false;
             mousePosition = Vector3.zero;
         }
     }

@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine: 2-D physics bodies and colliders (motion only, no collision detection).
 using System;
+using System.Collections.Generic;
+using N = System.Numerics;
 
 namespace UnityEngine
 {
@@ -23,6 +25,19 @@ namespace UnityEngine
                 Vector2 d = body.velocity * dt;
                 body.transform.position = new Vector3(p.x + d.x, p.y + d.y, p.z);
             }
+        }
+
+        /// <summary>The enabled colliders on active scene objects whose shape holds the world point, in hierarchy order.</summary>
+        public static Collider2D[] OverlapPointAll(Vector2 point)
+        {
+            var found = new List<Collider2D>();
+            foreach (Collider2D collider in Host.findAll<Collider2D>())
+            {
+                if (!collider.enabled || !N.Matrix4x4.Invert(collider.transform.world, out var toLocal)) continue;
+                var local = N.Vector3.Transform(new N.Vector3(point.x, point.y, collider.transform.position.z), toLocal);
+                if (collider.holds(new Vector2(local.X, local.Y))) found.Add(collider);
+            }
+            return found.ToArray();
         }
     }
 
@@ -62,19 +77,26 @@ namespace UnityEngine
         }
     }
 
-    public class Collider2D : Behaviour
+    public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
+
+        /// <summary>Whether the shape holds a point given in the object's own space.</summary>
+        internal abstract bool holds(Vector2 local);
     }
 
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = Vector2.one;
+
+        internal override bool holds(Vector2 local) => Math.Abs(local.x) <= size.x / 2 && Math.Abs(local.y) <= size.y / 2;
     }
 
     public class CircleCollider2D : Collider2D
     {
         public float radius = 0.5f;
+
+        internal override bool holds(Vector2 local) => local.magnitude <= radius;
     }
 
     /// <summary>A contact as the host reports it: the other object's collider.</summary>
