@@ -1,7 +1,8 @@
 // The example host: plays the scene and takes typed input in place of the touch screen, the
 // physics engine's contacts and the editor. One command a line from standard input:
 //   click PATH                  tap the Button at PATH (active and interactable), then one frame
-//   call PATH METHOD [ARG]      SendMessage(METHOD, ARG as int, float or string), then one frame
+//   call PATH METHOD [ARG]      the LevelCreator's inspector: SendMessage(METHOD, ARG as int, float,
+//                               a Resources asset or a string; none: null), then one frame
 //   hit PATH                    the ball touched PATH: trigger or collision messages to both, then one frame
 //   drag X Y                    pointer held at screen point (X, Y) for one frame; a press begins
 //                               with the first of consecutive drags and ends at the next frame
@@ -11,17 +12,24 @@
 //   screen                      print what the screen shows
 //   # comment, blank lines      ignored
 // PATH: see Scene.cs ("Canvas/Menu/Play"; "Name[n]" picks the n-th active child of that name).
+// `parts [JPEG]` instead runs the parts nothing in the game calls (Parts.cs) and ends.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 public static class Program
 {
-    public static void Main()
+    public static void Main(string[] args)
     {
+        if (args.Length > 0 && args[0] == "parts")
+        {
+            Parts.run(args.Length > 1 ? args[1] : Path.Combine(Path.GetTempPath(), "screenshot.jpg"));
+            return;
+        }
         Scene.start();
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -93,9 +101,16 @@ public static class Commands
             Console.WriteLine("no active object at " + path);
             return;
         }
-        if (arg == null) go.SendMessage(method);
+        // Only what the editor's inspector drives: never the store's handlers.
+        if (!go.GetComponent<LevelCreator>())
+        {
+            Console.WriteLine("call reaches only the LevelCreator");
+            return;
+        }
+        if (arg == null) go.SendMessage(method, null);
         else if (int.TryParse(arg, NumberStyles.Integer, inv, out int i)) go.SendMessage(method, i);
         else if (float.TryParse(arg, NumberStyles.Float, inv, out float f)) go.SendMessage(method, f);
+        else if (Resources.Load(arg)) go.SendMessage(method, Resources.Load(arg));
         else go.SendMessage(method, arg);
         frame();
     }
@@ -176,17 +191,17 @@ public static class Commands
 
     /// <summary>
     /// Prints the active UI under the Canvas (buttons with their state and label, texts, images),
-    /// then the world objects that draw, with world and screen positions.
+    /// then the world objects that draw under every other root of the scene, with world and screen
+    /// positions.
     /// </summary>
     static void screen()
     {
         Console.WriteLine("screen " + Screen.width + "x" + Screen.height + ":");
         GameObject canvas = GameObject.Find("Canvas");
         if (canvas) printUi(canvas.transform, "Canvas");
-        foreach (string root in Scene.roots)
+        foreach (GameObject go in Host.GetRootGameObjects())
         {
-            GameObject go = root == "Canvas" ? null : GameObject.Find(root);
-            if (go) printWorld(go.transform, root);
+            if (go.activeSelf && go != canvas) printWorld(go.transform, go.name);
         }
     }
 

@@ -2,7 +2,8 @@
 //
 // Scene object paths (for `click`/`call`/`hit`; a segment "Name[n]" is the n-th active child of
 // that name, counting from 1; placed pieces, pages, level buttons and slots are "(Clone)"s):
-//   Main Camera, GameManager, EditorGame, LevelCreator (inactive), SolutionsPrefs, SoundClick
+//   Main Camera, GameManager, EditorGame, LevelCreator (inactive; a new level gets ID 46, the level
+//   to load is earth's level_3), SolutionsPrefs, SoundClick, level_N (a level copy the creator saved)
 //   SandBox/Puzzles/<type>(Clone)                       placed pieces
 //   SandBox/Level/level_N(Clone)                        the loaded level, with
 //     Elements/Ground (earth) | Elements/Planet, Elements/Meteor (space)
@@ -37,9 +38,6 @@ public static class Scene
 {
     /// <summary>Levels per world: GameManager's defaults, which the scene keeps.</summary>
     public const int earthLevels = 45, spaceLevels = 45;
-
-    /// <summary>The scene's root objects, in order (the host's `screen` walks them).</summary>
-    public static readonly string[] roots = { "Main Camera", "GameManager", "SandBox", "EditorGame", "LevelCreator", "SolutionsPrefs", "SoundClick", "Canvas" };
 
     /// <summary>Registers the scene, adds the assets, loads and plays it, and runs one frame.</summary>
     public static void start()
@@ -301,6 +299,8 @@ public static class Scene
         GameObject creatorObject = obj("LevelCreator", null, 0, 0);
         LevelCreator creator = creatorObject.AddComponent<LevelCreator>();
         creator.prefabSceneElement = asset<SceneElement>("Prefabs/SceneElement");
+        creator.ID = earthLevels + 1;
+        creator.levelCarregar = asset<Level>("Levels/earth/level_3");
         creatorObject.SetActive(false);
 
         SolutionsPrefs prefs = obj("SolutionsPrefs", null, 0, 0).AddComponent<SolutionsPrefs>();

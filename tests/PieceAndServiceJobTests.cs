@@ -86,7 +86,6 @@ public class PieceAndServiceJobTests
         Assert.Empty(lc.getLevel().getPuzzlesSolution());
         Assert.Equal(0, TestGame.find("SandBox/Puzzles").transform.childCount);
 
-        lc.levelCarregar = ((GameObject)Resources.Load("Levels/earth/level_3")).GetComponent<Level>();
         lc.loadLevel();
         Puzzle[] pieces = TestGame.find("SandBox/Puzzles").GetComponentsInChildren<Puzzle>();
         Assert.Equal(new[] { Puzzle.TYPE.wood, Puzzle.TYPE.wood, Puzzle.TYPE.trunk }, Array.ConvertAll(pieces, p => p.type));

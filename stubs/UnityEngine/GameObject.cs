@@ -113,7 +113,6 @@ namespace UnityEngine
 
         /// <summary>Calls the method on every component that has it (private ones too); no receiver is fine.</summary>
         public void SendMessage(string methodName, object value) => sendMessage(methodName, new[] { value });
-        public void SendMessage(string methodName) => sendMessage(methodName, Array.Empty<object>());
 
         void sendMessage(string methodName, object[] args)
         {

@@ -110,6 +110,9 @@ namespace UnityEngine
             StandInState.reset();
         }
 
+        /// <summary>The scene's objects without a parent, in hierarchy order (active or not; not assets).</summary>
+        public static GameObject[] GetRootGameObjects() => roots.ToArray();
+
         /// <summary>Every T on an active scene object (not assets, not destroyed), in hierarchy order; enabled or not.</summary>
         internal static List<T> findAll<T>() where T : Component => sceneComponents().OfType<T>().ToList();
 

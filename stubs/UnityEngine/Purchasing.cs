@@ -23,8 +23,8 @@ namespace UnityEngine.Purchasing
     {
         private static bool _approveNext;
 
-        /// <summary>Tests only: the next purchase completes.</summary>
-        public static void approveNextPurchase()
+        /// <summary>Tests only (visible to them alone): the next purchase completes.</summary>
+        internal static void approveNextPurchase()
         {
             _approveNext = true;
         }
