@@ -261,6 +261,9 @@ public class MenuAndLevelJobTests
             Assert.Equal(G.get<ReportForm>("Canvas/Report").colorStarInactive, G.get<Image>("Canvas/Report/Main/Star2").color);
             Assert.True(G.shown("Canvas/Report/Main/RateShare/Share"));
             Assert.False(G.shown("Canvas/Report/Main/RateShare/Rate"));
+            G.click("Canvas/Report/Main/Share");
+            G.wait(0.5f);
+            Assert.Contains("[share] Gravitysics | " + APP.instance.getLinkStore(), log.ToString());
 
             G.click("Canvas/Report/Main/Repeat");
             Assert.False(G.shown("Canvas/Report"));
@@ -369,6 +372,10 @@ public class MenuAndLevelJobTests
         Assert.True(G.shown(G.levelPath(4)));
 
         Persistence.setPremium();
+        G.click("Canvas/HUD/Next");
+        Assert.Equal(tr("askSkipNoAds"), G.text(Msg));
+        G.click(Ok);
+        Assert.True(G.shown(G.levelPath(5)));
         G.click("Canvas/HUD/Menu");
         G.click(Ok);
         G.click("Canvas/Levels/Prior");

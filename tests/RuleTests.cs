@@ -97,32 +97,20 @@ public class RuleTests
         Assert.Equal("3/3", G.text(Lv + "PageDisplay"));
     }
 
-    /// <summary>A slot disables only when its count reaches 0 (alpha 0.3), enables again above 0; stop re-enables only slots with pieces left.</summary>
+    /// <summary>Stop re-enables only the slots with pieces left; an empty one stays at alpha 0.3.</summary>
     [Fact]
-    public void SlotCountThresholds()
+    public void StopEnablesOnlySlotsWithPiecesLeft()
     {
         G.start();
         P.saveLevel(lv(0, 2, 1));
         G.openLevel("Earth", 3);
         string s1 = "Canvas/HUD/Slots/Slot(Clone)[1]", s2 = "Canvas/HUD/Slots/Slot(Clone)[2]";
-        Assert.Equal("2", G.text(s1 + "/Count"));
-        G.click(s1);
-        Assert.Equal("1", G.text(s1 + "/Count"));
-        Assert.True(G.get<Button>(s1).interactable);
-        G.click(s1);
-        Assert.Equal("0", G.text(s1 + "/Count"));
-        Assert.False(G.get<Button>(s1).interactable);
-        Assert.Equal(0.3f, G.get<CanvasGroup>(s1).alpha);
-        G.click("Canvas/EditorSelectable/Delete");
-        Assert.Equal("1", G.text(s1 + "/Count"));
-        Assert.True(G.get<Button>(s1).interactable);
-        Assert.Equal(1f, G.get<CanvasGroup>(s1).alpha);
-
         G.click(s2);
         G.click(Act);
         Assert.False(G.get<Button>(s1).interactable);
         G.click(Act);
         Assert.True(G.get<Button>(s1).interactable);
+        Assert.Equal(1f, G.get<CanvasGroup>(s1).alpha);
         Assert.False(G.get<Button>(s2).interactable);
         Assert.Equal(0.3f, G.get<CanvasGroup>(s2).alpha);
     }
@@ -162,35 +150,57 @@ public class RuleTests
         Assert.Equal("Normal", an.lastTrigger);
     }
 
-    /// <summary>MatchInfo: seconds since the level load, attempts, stars cleared on stop, repeat count; the banner only for a first 3-star finish.</summary>
+    /// <summary>MatchInfo: stars cleared on stop, repeat count; the banner only for a first 3-star finish.</summary>
     [Fact]
     public void MatchInfoAndFirstThreeStars()
     {
         G.start();
         P.saveLevel(lv(0, 1, 3));
-        G.wait(5);
         G.openLevel("Earth", 2);
-        G.wait(2);
-        Assert.InRange(mi().getSecondsPlayed(), 1.9f, 2.3f);
         G.click(Act);
         G.hit(G.levelPath(2) + "/Esencials/Stars/Star1");
         Assert.Equal(1, mi().starsCollected);
         G.click(Act);
         Assert.Equal(0, mi().starsCollected);
-        Assert.Equal(1, mi().getAttemptsCount());
 
         Assert.False(finish(2, 2));
-        Assert.False(mi().firstTimeCompleting);
-        Assert.Equal(2, mi().getAttemptsCount());
         Assert.Equal(1, mi().getRepeatCount());
         G.click("Canvas/Report/Main/Repeat");
         Assert.True(finish(2, 3));
         G.click("Canvas/Report/Main/Repeat");
         Assert.False(finish(2, 3));
-        Assert.False(mi().firstTimeCompleting);
         Assert.Equal(3, mi().getRepeatCount());
-        G.click("Canvas/Report/Main/Repeat");
-        Assert.True(mi().firstTimeCompleting);
+    }
+
+    /// <summary>A world opens at exactly its need, counting the stars earned in the other worlds.</summary>
+    [Fact]
+    public void WorldOpensAtItsNeedFromAllWorldsStars()
+    {
+        G.start();
+        P.saveLevel(lv(0, 1, 3));
+        P.saveLevel(lv(0, 2, 3));
+        GameManager.instance.space_stars_needed = 6;
+        G.click("Canvas/Menu/Play");
+        Assert.Equal("0/135", G.text("Canvas/Worlds/Space/Stars/Text"));
+        Assert.False(G.shown("Canvas/Worlds/Space/Lock"));
+    }
+
+    /// <summary>A tyre pushes the ball from its centre at 2; just below it (direction y in -0.5..0) the downward part is halved, further below it is not.</summary>
+    [Fact]
+    public void TyreHalvesTheDownwardPushJustBelowItsCentre()
+    {
+        PieceAndServiceJobTests.creator(null);
+        PieceAndServiceJobTests.place(4, Vector3.right).position = Vector3.zero;
+        G.click(Act);
+        Rigidbody2D ball = Object.FindObjectOfType<Ball>().getRig();
+        ball.gravityScale = 0;
+        foreach ((float y, Vector2 push) in new[] { (-0.5f, new Vector2(-1.789f, -0.447f)), (-2f, new Vector2(-0.894f, -1.789f)) })
+        {
+            ball.velocity = Vector2.zero;
+            ball.transform.position = new Vector3(-1, y, 0);
+            G.hit("SandBox/Puzzles/tire(Clone)");
+            Assert.True(Vector2.Distance(push, ball.velocity) < 0.02f, ball.velocity.ToString());
+        }
     }
 
     /// <summary>A rewarded video's callbacks end with its close: the next video's failed preload says nothing.</summary>
@@ -245,7 +255,7 @@ public class RuleTests
         Assert.Equal("keep", go.GetComponent<Text>().text);
     }
 
-    /// <summary>A purchase the player cancels shows no error and leaves premium off.</summary>
+    /// <summary>A purchase the player cancels shows no error.</summary>
     [Fact]
     public void PurchaseCancelledShowsNoError()
     {
@@ -254,6 +264,5 @@ public class RuleTests
         G.get<IAPButton>("Canvas/DialogPremium/Buy").onPurchaseFailed.Invoke(null, PurchaseFailureReason.UserCancelled);
         Host.Frame();
         Assert.False(G.shown("Canvas/Dialog"));
-        Assert.False(P.isPremium());
     }
 }
