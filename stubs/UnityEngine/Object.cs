@@ -23,7 +23,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object o) => o is Object other ? this == other : o == null && !this;
         public override int GetHashCode() => _id;
-        public override string ToString() => name + " (" + GetType().FullName + ")";
 
         /// <summary>Clones a GameObject's whole hierarchy (a Component: its GameObject's, returning the clone's match).</summary>
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone.instantiate(original, position, rotation);
