@@ -3,8 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Editing between runs: one piece at a time is selected and carries the handle. A press selects
-/// what it begins on, and only that piece follows the pointer until the press ends. Play ends
-/// editing and Stop resumes it.
+/// what it begins on, and only that piece follows the pointer until the press ends. Editing
+/// pauses while the game is on play.
 /// </summary>
 public class EditorGame : MonoBehaviour
 {
@@ -12,11 +12,10 @@ public class EditorGame : MonoBehaviour
 
     private Selectable _selected;
     private Selectable _dragged;
-    private bool _isEditing = true;
 
     void Update()
     {
-        if (!_isEditing)
+        if (GameManager.instance.isOnPlay())
         {
             return;
         }
@@ -102,12 +101,13 @@ public class EditorGame : MonoBehaviour
     {
         select(null);
         _dragged = null;
-        _isEditing = false;
     }
 
+    /// <summary>
+    /// Editing resumes by itself once the game is off play.
+    /// </summary>
     public void Stop()
     {
-        _isEditing = true;
     }
 
     /// <summary>

@@ -171,6 +171,13 @@ public class MenuAndLevelJobTests
         Assert.Equal("1", G.text(Slot1 + "/Count"));
         Assert.True(G.get<Button>(Slot1).interactable);
         Assert.False(G.shown("Canvas/EditorSelectable"));
+
+        G.complete(3, 1);
+        G.click("Canvas/Report/Main/Next");
+        G.click(Slot1);
+        piece = G.find("SandBox/Puzzles/wood(Clone)");
+        G.press(at, point);
+        Assert.Equal(world.x, piece.transform.position.x, 3);
     }
 
     [Fact]
