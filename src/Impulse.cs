@@ -44,7 +44,7 @@ public class Impulse : Puzzle
         _ball.transform.position = transform.position;
         _ball.velocity = Vector2.zero;
         Level level = GameManager.instance.getLevel();
-        float force = (level != null && level.world == GameManager.Worlds.space) ? 0.8F : force_earth;
+        float force = (level != null && level.world == GameManager.Worlds.space) ? force_space : force_earth;
         Vector2 direction = transform.right * force;
         Ball rocket = _ball.gameObject.GetComponent<Ball>();        
         if (rocket && rocket.attachedRocket() != null) {                                               

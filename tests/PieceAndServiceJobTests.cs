@@ -197,7 +197,7 @@ public class PieceAndServiceJobTests
         Assert.Equal(start, meteor.position);
     }
 
-    /// J16 (space): an impulse launches the ball off a planet's orbit at the space force, 0.8 along its right.
+    /// J16 (space): an impulse launches the ball off a planet's orbit at the space force, 0.5 along its right.
     [Fact]
     public void impulseLaunchesOffOrbit()
     {
@@ -210,8 +210,8 @@ public class PieceAndServiceJobTests
         Assert.Equal(1.4f, Vector2.Distance(ball.transform.position, new Vector2(1.5f, 2)), 0.01);
         TestGame.hit("SandBox/Puzzles/impulse(Clone)");
         TestGame.wait(0.5f);
-        Assert.Equal(0.8f, ball.getRig().velocity.x, 0.001);
-        Assert.Equal(26 * 0.02f * 0.8f, ball.transform.position.x, 0.001);
+        Assert.Equal(0.5f, ball.getRig().velocity.x, 0.001);
+        Assert.Equal(26 * 0.02f * 0.5f, ball.transform.position.x, 0.001);
     }
 
     static string[] texts(CultureInfo culture)
