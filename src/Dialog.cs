@@ -33,7 +33,7 @@ public class Dialog : MenuUI {
 
     public void showDialog(string text, Sprite img)
     {
-        
+        action = null;
         build(text, new Return[]{Return.OK}, img);
         show();
     }

@@ -89,6 +89,7 @@ public class GameManager : MonoBehaviour
         {            
             startedTime = Time.timeSinceLevelLoad;
             attemptsCount = 0;
+            completeCount = 0;
         }
 
         public float getSecondsPlayed()

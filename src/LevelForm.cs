@@ -205,8 +205,10 @@ public class LevelForm : MonoBehaviour
                 item.Lock();
         }
 
-        // The first level is always playable, even without premium or saved progress.
-        levelsButtonUI[0].UnLock();
+        // The first level, in a world that has any, is always playable, even without premium or
+        // saved progress.
+        if (levelsButtonUI.Count > 0)
+            levelsButtonUI[0].UnLock();
 
         Levels w = Persistence.loadWorld((int) _currentWorld);
 

@@ -102,6 +102,7 @@ public class Selectable : MonoBehaviour
         if (_materialOriginal && spriteRenderer)
         {
             spriteRenderer.material = _materialOriginal;
+            _materialCache = null;
         }
     }
 

@@ -131,6 +131,8 @@ public class MenuAndLevelJobTests
         G.click("Canvas/Levels/Back");
         G.click("Canvas/Worlds/Earth");
         Assert.False(locked(15));
+        FormManager.instance.levelForm.show(GameManager.Worlds.water);
+        Assert.Equal("0/0", page());
     }
 
     [Fact]
@@ -178,6 +180,10 @@ public class MenuAndLevelJobTests
         piece = G.find("SandBox/Puzzles/wood(Clone)");
         G.press(at, point);
         Assert.Equal(world.x, piece.transform.position.x, 3);
+        piece.GetComponent<Selectable>().reinitMaterial();
+        playStop();
+        G.press(point);
+        Assert.Equal(1f, outline(piece));
     }
 
     [Fact]
@@ -281,6 +287,7 @@ public class MenuAndLevelJobTests
             Assert.True(G.shown(G.levelPath(10)));
 
             G.complete(10, 1);
+            Assert.Contains("[analytics] Complete:world_0:level_10 score 1", log.ToString());
             Assert.True(G.shown("Canvas/Report/Main/RateShare/Rate"));
             G.click("Canvas/Report/Main/RateShare");
             G.wait(0.3f);
@@ -411,6 +418,10 @@ public class MenuAndLevelJobTests
         Assert.True(G.shown("Canvas/Levels"));
         Assert.False(G.shown(G.levelPath(2)));
         Assert.False(G.shown("SandBox/Puzzles/wood(Clone)"));
+        G.click("Canvas/Levels/Back");
+        FormManager.instance.getDialog().showDialog(tr("yes"), (Sprite)null);
+        G.click(Ok);
+        Assert.False(G.shown("Canvas/Levels"));
     }
 
     [Fact]
