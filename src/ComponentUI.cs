@@ -45,12 +45,12 @@ public class ComponentUI : MonoBehaviour
     }
 
     /// <summary>
-    /// A non-null cache is returned as is. hierarchy is a Transform.Find path, and a path that is
-    /// not found throws.
+    /// A cache that is set and not destroyed is returned as is. hierarchy is a Transform.Find path,
+    /// and a path that is not found throws.
     /// </summary>
     public T getComponentCache<T>(string hierarchy, T cache)
     {
-        if(cache != null)
+        if(cache as Object)
             return cache;
         if (!string.IsNullOrEmpty(hierarchy))
         {

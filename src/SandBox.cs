@@ -132,7 +132,7 @@ public class SandBox : MonoBehaviour
         SpriteRenderer[] sprites = puzzle.GetComponentsInChildren<SpriteRenderer>(true);
         foreach (SpriteRenderer spriteRenderer in sprites)
         {
-            spriteRenderer.sortingOrder += spriteRenderer.sortingOrder + sort_counter;
+            spriteRenderer.sortingOrder += sort_counter;
         }
         // Each new piece gets a larger sorting offset than the one before.
         sort_counter++;

@@ -49,7 +49,7 @@ public class TestB : MonoBehaviour
         if (dist < 4)
         {
             // The orbit direction is chosen only on a step where inside is still false, so it is
-            // kept from the moment the bird enters the radius.
+            // kept from the moment the bird enters the radius until it leaves it.
             if (!inside)
             {
                 clockWise = isClockWise();
@@ -70,6 +70,10 @@ public class TestB : MonoBehaviour
             // The lerp factor is fixedDeltaTime. At 0.02 s per step, the heading moves 2% of the
             // way toward the tangent each step.
             bird.right = Vector2.Lerp(bird.right, forward, Time.fixedDeltaTime);
+        }
+        else
+        {
+            inside = false;
         }
 
         // Velocity is overwritten every step, so speed never builds up. At fixedDeltaTime 0.02 the

@@ -38,8 +38,8 @@ public class Tire : Puzzle {
             ball.getRig().AddForce(dir * force,ForceMode2D.Impulse);            
 
             _isAnimating = true;
-            // Each collision starts a new coroutine, and any earlier one can still be running
-            // alongside it.
+            // Each collision restarts the animation: an earlier one still running is stopped first.
+            StopAllCoroutines();
             StartCoroutine(animateBouce());
         }
     }

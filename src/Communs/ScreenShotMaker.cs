@@ -43,6 +43,8 @@ namespace Communs
             // Uploads the pixels so the texture can be drawn on screen.
             tex.Apply();
 
+            // The texture of an earlier capture is replaced, so it is destroyed.
+            UnityEngine.Object.DestroyObject(image);
             image = tex;
             isDone = true;
 

@@ -46,6 +46,8 @@ namespace UnityEngine
         /// <summary>Runs to the first yield at once; the rest runs in later frames (see Host.Frame).</summary>
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.start(this, routine);
 
+        public void StopAllCoroutines() => Coroutines.stop(this, false);
+
         /// <summary>Calls the named method (private too) after that much scaled time, even if the object goes inactive.</summary>
         public void Invoke(string methodName, float time) => Coroutines.invoke(this, methodName, time);
     }

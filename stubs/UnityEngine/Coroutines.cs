@@ -138,7 +138,7 @@ namespace UnityEngine
         internal static void invoke(MonoBehaviour owner, string method, float seconds) =>
             _invokes.Add(new Invocation { owner = owner, method = method, due = Time.exact + seconds, frame = Time.frameCount });
 
-        /// <summary>Stops the component's coroutines (deactivation); destroyed also cancels its Invokes.</summary>
+        /// <summary>Stops the component's coroutines (deactivation, StopAllCoroutines); destroyed also cancels its Invokes.</summary>
         internal static void stop(Component c, bool destroyed)
         {
             _running.RemoveAll(co => co.owner == (object)c);
