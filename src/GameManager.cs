@@ -471,8 +471,7 @@ public class GameManager : MonoBehaviour
         }        
     }
     public int getNextLevel(int idworld, int currentLevel) {
-        int next = currentLevel + 1;               
-        return next;                
+        return currentLevel + 1;
     }
     public bool levelExists(Worlds world, int level) {
         if(level < 1) {

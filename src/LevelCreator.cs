@@ -237,7 +237,7 @@ public class LevelCreator : MonoBehaviour
 
     public void createBlockScene(Sprite sprite)
     {
-        var go = (GameObject) Instantiate(prefabSceneElement.gameObject, Vector2.zero, Quaternion.identity);
+        var go = Instantiate(prefabSceneElement.gameObject, Vector2.zero, Quaternion.identity);
         go.transform.SetParent(getLevel().getElements(), false);
         if (sprite)
         {

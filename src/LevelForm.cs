@@ -51,8 +51,7 @@ public class LevelForm : MonoBehaviour
         //CREATE PAGES NO ACTIVE
         for (int i = 0; i < totalPages; i++)
         {
-            PageUI refPage = null;
-            refPage = Instantiate(pref_pageModel, Vector2.zero, Quaternion.identity).GetComponent<PageUI>();
+            PageUI refPage = Instantiate(pref_pageModel, Vector2.zero, Quaternion.identity);
             refPage.transform.SetParent(container_pages, false);
             pages.Add(refPage);
             // Pages stay hidden until setPage activates exactly one.

@@ -134,14 +134,13 @@ public class Persistence
             // GetString returns the given default, null, when the key is missing, which is what
             // tells playerHasCompletedALevel nothing was saved.
             var json = PlayerPrefs.GetString(key_last_level_played, null);
-            Level level = null;
 
             if (json != null)
             {
                 return JsonUtility.FromJson<Level>(json);
             }
 
-            return level;
+            return null;
         }
 
         public static void saveRated()

@@ -14,7 +14,7 @@ public class Tire : Puzzle {
 
     public void Awake()
     {
-        setMaterial(spriteRenderer.GetComponent<SpriteRenderer>().material);          
+        setMaterial(spriteRenderer.material);          
         base.Awake();
     }
 

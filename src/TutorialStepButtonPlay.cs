@@ -7,10 +7,9 @@ public class TutorialStepButtonPlay : TutorialStep
     public void setButton(Button button)
     {
         this.button = button;        
-        RectTransform rect = (RectTransform) button.transform;
         // Moves the pointer onto the play button. Both are UI objects, so no screen conversion is
         // needed.
-        transform.position = rect.position;
+        transform.position = button.transform.position;
     }
 
     public override void OnShow(){}

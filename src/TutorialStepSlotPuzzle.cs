@@ -10,8 +10,7 @@ public class TutorialStepSlotPuzzle : TutorialStep
     public void setSlotPuzzle(SlotPuzzle slotPuzzle)
     {
         this.slotPuzzle = slotPuzzle;
-        RectTransform rect = (RectTransform) slotPuzzle.transform;
-        ((RectTransform) transform).position = rect.position;
+        transform.position = slotPuzzle.transform.position;
     }
     public override void OnShow()
     {
