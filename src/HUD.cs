@@ -44,8 +44,8 @@ public class HUD : MonoBehaviour
             // Slots whose type is missing from the level keep their current count.
             if(idx > -1)
             {
-                Level.PuzzleLevel level = puzzlesLevel[idx];
-                slot.refresh(level.avaliable);
+                Level.PuzzleLevel puzzle = puzzlesLevel[idx];
+                slot.refresh(puzzle.avaliable);
             }
         }
     }

@@ -46,9 +46,9 @@ public class Impulse : Puzzle
         Level level = GameManager.instance.getLevel();
         float force = (level != null && level.world == GameManager.Worlds.space) ? force_space : force_earth;
         Vector2 direction = transform.right * force;
-        Ball rocket = _ball.gameObject.GetComponent<Ball>();        
-        if (rocket && rocket.attachedRocket() != null) {                                               
-            rocket.deattachRocket();
+        Ball ball = _ball.gameObject.GetComponent<Ball>();        
+        if (ball && ball.attachedRocket() != null) {                                               
+            ball.deattachRocket();
         }
         _ball.AddForce(direction , ForceMode2D.Impulse);
 

@@ -49,8 +49,8 @@ public class SandBox : MonoBehaviour
     {
         // Visible world size of an orthographic camera: size 5 gives height 10, and on 1920x1080
         // the width is 10 / 1080 * 1920 ≈ 17.8.
-        float orthographicSize = camera.orthographicSize * 2;
-        return new Vector2(orthographicSize / screen.y * screen.x, orthographicSize);
+        float worldHeight = camera.orthographicSize * 2;
+        return new Vector2(worldHeight / screen.y * screen.x, worldHeight);
     }
 
     public Level createLevel(GameObject prefab_level)
