@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using G = TestGame;
 
-/// <summary>Jobs J1-J12: menu, worlds, level list, placing, play, completion, report, solution, skip, leave, premium.</summary>
+/// <summary>Menu, worlds, level list, placing, play, completion, report, solution, skip, leave, premium.</summary>
 public class MenuAndLevelJobTests
 {
     const string Msg = "Canvas/Dialog/Message", Ok = "Canvas/Dialog/Ok", Action = "Canvas/HUD/Action", Slot1 = "Canvas/HUD/Slots/Slot(Clone)[1]";
@@ -56,7 +56,7 @@ public class MenuAndLevelJobTests
     }
 
     [Fact]
-    public void J1_StartShowsMenuAndHidesCreatorOnMobile()
+    public void StartShowsMenuAndHidesCreatorOnMobile()
     {
         G.start();
         Assert.True(G.shown("Canvas/Menu/Play"));
@@ -70,7 +70,7 @@ public class MenuAndLevelJobTests
     }
 
     [Fact]
-    public void J2_WorldsShowStarsAndLockSpaceUntilPremium()
+    public void WorldsShowStarsAndLockSpaceUntilPremium()
     {
         start(2, 3);
         G.click("Canvas/Menu/Play");
@@ -94,7 +94,7 @@ public class MenuAndLevelJobTests
     }
 
     [Fact]
-    public void J3_LevelListPagesWrapAndUnlocksByProgress()
+    public void LevelListPagesWrapAndUnlocksByProgress()
     {
         G.start();
         earthList();
@@ -136,7 +136,7 @@ public class MenuAndLevelJobTests
     }
 
     [Fact]
-    public void J4_SlotPlacesSelectedPieceThatDragsAndDeletes()
+    public void SlotPlacesSelectedPieceThatDragsAndDeletes()
     {
         start(2);
         G.openLevel("Earth", 3);
@@ -187,7 +187,7 @@ public class MenuAndLevelJobTests
     }
 
     [Fact]
-    public void J5_PlayDropsPiecesAndBallStopPutsAllBack()
+    public void PlayDropsPiecesAndBallStopPutsAllBack()
     {
         start(0, 1, true);
         G.click("Canvas/Menu/Play");
@@ -223,7 +223,7 @@ public class MenuAndLevelJobTests
     }
 
     [Fact]
-    public void J6_FlagCompletesSavesBestAndShowsReport()
+    public void FlagCompletesSavesBestAndShowsReport()
     {
         start(1);
         G.openLevel("Earth", 2);
@@ -259,7 +259,7 @@ public class MenuAndLevelJobTests
     }
 
     [Fact]
-    public void J7_ReportButtonsRepeatNextLevelsRateAndContinue()
+    public void ReportButtonsRepeatNextLevelsRateAndContinue()
     {
         start(9, 3);
         TextWriter console = Console.Out;
@@ -314,7 +314,7 @@ public class MenuAndLevelJobTests
     }
 
     [Fact]
-    public void J8_SolutionAsksThenVideoOrPremiumAtOnce()
+    public void SolutionAsksThenVideoOrPremiumAtOnce()
     {
         string outlines = G.levelPath(2) + "/Solution";
         G.fresh();
@@ -345,7 +345,7 @@ public class MenuAndLevelJobTests
     }
 
     [Fact]
-    public void J9_ThirdFailedPlayPromotesSolutionWithHintOnceEver()
+    public void ThirdFailedPlayPromotesSolutionWithHintOnceEver()
     {
         const string hint = "Canvas/HUD/Solution/hint_solution";
         start(1);
@@ -369,7 +369,7 @@ public class MenuAndLevelJobTests
     }
 
     [Fact]
-    public void J10_SkipConfirmsOrPlaysVideoAndOffersWorldsAtTheEnd()
+    public void SkipConfirmsOrPlaysVideoAndOffersWorldsAtTheEnd()
     {
         start(3);
         G.openLevel("Earth", 2);
@@ -401,7 +401,7 @@ public class MenuAndLevelJobTests
     }
 
     [Fact]
-    public void J11_MenuStopsAsksAndReturnsToLevelList()
+    public void MenuStopsAsksAndReturnsToLevelList()
     {
         start(1);
         G.openLevel("Earth", 2);
@@ -425,7 +425,7 @@ public class MenuAndLevelJobTests
     }
 
     [Fact]
-    public void J12_PremiumStoreDeclinesThenApprovedPurchaseSavesAndRefreshes()
+    public void PremiumStoreDeclinesThenApprovedPurchaseSavesAndRefreshes()
     {
         G.start();
         Assert.True(G.shown("Canvas/Menu/Premium/Ads"));

@@ -35,7 +35,7 @@ public class PieceAndServiceJobTests
         return r;
     }
 
-    /// J13: an interstitial on every 3rd completion, from level 4, not premium, at most one per 30 s.
+    /// An interstitial on every 3rd completion, from level 4, not premium, at most one per 30 s.
     [Fact]
     public void interstitialAds()
     {
@@ -54,7 +54,7 @@ public class PieceAndServiceJobTests
         Assert.Equal("000", ads(4, 3));
     }
 
-    /// J14: the tutorial points at the slot, then at the solution place, then at PLAY; PLAY ends it.
+    /// The tutorial points at the slot, then at the solution place, then at PLAY; PLAY ends it.
     [Fact]
     public void tutorial()
     {
@@ -75,7 +75,7 @@ public class PieceAndServiceJobTests
         Assert.False(TestGame.shown("Canvas/Tutorial"));
     }
 
-    /// J15: the level creator makes, loads, saves (counted inventory, outlines at the pieces), adds scenery and clears.
+    /// The level creator makes, loads, saves (counted inventory, outlines at the pieces), adds scenery and clears.
     [Fact]
     public void levelCreator()
     {
@@ -135,7 +135,7 @@ public class PieceAndServiceJobTests
         return t;
     }
 
-    /// J16 (earth): impulse along its right x2, tyre bounce and squash, scene element size.
+    /// Earth pieces: impulse along its right x2, tyre bounce and squash, scene element size.
     [Fact]
     public void earthPieces()
     {
@@ -161,7 +161,7 @@ public class PieceAndServiceJobTests
         Assert.Equal((new Vector2(3, 1), new Vector2(3, 1)), (block.GetComponent<SpriteRenderer>().size, block.GetComponent<BoxCollider2D>().size));
     }
 
-    /// J16 (space): gravity changers, rocket, planet orbit, meteor.
+    /// Space pieces: gravity changers, rocket, planet orbit, meteor.
     [Fact]
     public void spacePieces()
     {
@@ -197,7 +197,7 @@ public class PieceAndServiceJobTests
         Assert.Equal(start, meteor.position);
     }
 
-    /// J16 (space): an impulse launches the ball off a planet's orbit at the space force, 0.5 along its right.
+    /// In space, an impulse launches the ball off a planet's orbit at the space force, 0.5 along its right.
     [Fact]
     public void impulseLaunchesOffOrbit()
     {
@@ -230,7 +230,7 @@ public class PieceAndServiceJobTests
         finally { CultureInfo.CurrentUICulture = old; }
     }
 
-    /// J17: labels and dialogs in the system language from the dictionary, English otherwise.
+    /// Labels and dialogs in the system language from the dictionary, English otherwise.
     [Fact]
     public void translation()
     {
@@ -238,7 +238,7 @@ public class PieceAndServiceJobTests
         Assert.Equal(new[] { "Play", "Finish the previous level to open this one." }, texts(CultureInfo.InvariantCulture));
     }
 
-    /// J18: the menu shares the store link after 0.5 s; rate opens it and is remembered across a restart.
+    /// The menu shares the store link after 0.5 s; rate opens it and is remembered across a restart.
     [Fact]
     public void shareAndRate()
     {
@@ -251,7 +251,7 @@ public class PieceAndServiceJobTests
         Assert.True(Persistence.getRated());
     }
 
-    /// J19: stars and premium survive a restart; an old last-level save migrates once, never over a newer record.
+    /// Stars and premium survive a restart; an old last-level save migrates once, never over a newer record.
     [Fact]
     public void savedProgress()
     {
@@ -283,7 +283,7 @@ public class PieceAndServiceJobTests
         public void OnFailedToLoad() => s += "f";
     }
 
-    /// J20: the ad wrappers call their callbacks (opened, rewarded, closed; failed when loads fail).
+    /// The ad wrappers call their callbacks (opened, rewarded, closed; failed when loads fail).
     [Fact]
     public void adWrappers()
     {
@@ -313,7 +313,7 @@ public class PieceAndServiceJobTests
         Assert.Equal("io ic ro rr rc ro rr rc rf if ", s);
     }
 
-    /// J21: a screenshot taken in a running scene has the screen's size and saves as a JPEG.
+    /// A screenshot taken in a running scene has the screen's size and saves as a JPEG.
     [Fact]
     public void screenshot()
     {
@@ -330,7 +330,7 @@ public class PieceAndServiceJobTests
         File.Delete(path);
     }
 
-    /// J22: both ShareUtils share text, and a file with text.
+    /// Both ShareUtils share text, and a file with text.
     [Fact]
     public void shareUtils()
     {
@@ -345,7 +345,7 @@ public class PieceAndServiceJobTests
         Assert.Equal(new[] { "[share] a | b", "[share] c | d | f.jpg", "[share] e | f", "[share] h | i | g.jpg" }, s.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
     }
 
-    /// J23: TestB steers the bird at 2 units/s turning toward the tangent, space pushes it; BirdOrbit faces the planet.
+    /// TestB steers the bird at 2 units/s turning toward the tangent, space pushes it; BirdOrbit faces the planet.
     [Fact]
     public void birdOrbit()
     {
